@@ -345,11 +345,9 @@ public class Yodo1SDKManager : MonoBehaviour
     {
         if (accountEvent == Yodo1Unity.Yodo1U3dConstants.AccountEvent.Success)
         {
-            // user.toJson() runs before the null check, so a null user on success would throw here
-            // before reaching the alert branch.
-            Debug.Log("[yodo1-games-sdk] login success, " + user.toJson());
             if (user != null)
             {
+                Debug.Log("[yodo1-games-sdk] login success, " + user.toJson());
                 gameUser = user;
                 //游戏无法区分游客与账户转换时的用户，建议可以通过从游客注销到登录的回调方法中判断，如果当前时游客假登录，在游戏中做好提示。
                 Yodo1U3dAccount.SubmitUser(gameUser);
