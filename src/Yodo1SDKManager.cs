@@ -717,11 +717,10 @@ public class Yodo1SDKManager : MonoBehaviour
     #region VIVO
     public void vivoCallBack()
     {
-        // Adds PayCallback on every call without removing it first, so repeated calls make it
-        // receive each result several times.
+        goCall -= ItemManager.Instance.PayCallback;
         goCall += ItemManager.Instance.PayCallback;
         payType = PayType.Other;
-        StartCoroutine(payFailCallChannel(mProductId));
+        StartCoroutine(payFailCallChannel(currentProductId));
     }
     #endregion
 

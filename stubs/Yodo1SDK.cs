@@ -239,10 +239,17 @@ namespace Yodo1Unity
     public static class Yodo1U3dPayment
     {
         public static List<Yodo1U3dProductData> Products { get; } = new List<Yodo1U3dProductData>();
+        public static List<Yodo1U3dProductData> PaidProducts { get; } = new List<Yodo1U3dProductData>();
+        public static List<Yodo1U3dProductData> LostOrders { get; } = new List<Yodo1U3dProductData>();
+        public static bool WillPay { get; set; }
+        private static Action<Yodo1U3dConstants.PayEvent, string, string, string, string, Yodo1U3dConstants.PayType> purchaseDelegate;
         private static Action<bool, List<Yodo1U3dProductData>> productsDelegate;
+        private static Action<bool, List<Yodo1U3dProductData>> lossOrderDelegate;
+        private static Action<bool, List<Yodo1U3dProductData>> restoreDelegate;
 
         public static void SetPurchaseDelegate(Action<Yodo1U3dConstants.PayEvent, string, string, string, string, Yodo1U3dConstants.PayType> callback)
         {
+            purchaseDelegate = callback;
         }
 
         public static void SetRequestProductsInfoDelegate(Action<bool, List<Yodo1U3dProductData>> callback)
@@ -252,10 +259,12 @@ namespace Yodo1Unity
 
         public static void SetLossOrderIdPurchasesDelegate(Action<bool, List<Yodo1U3dProductData>> callback)
         {
+            lossOrderDelegate = callback;
         }
 
         public static void SetRestorePurchasesDelegate(Action<bool, List<Yodo1U3dProductData>> callback)
         {
+            restoreDelegate = callback;
         }
 
         public static void SetSendGoodsOverDelegate(Action<bool, string> callback)
@@ -272,12 +281,34 @@ namespace Yodo1Unity
             productsDelegate(true, new List<Yodo1U3dProductData>(Products));
         }
 
+        /// <summary>
+        /// A billing stand-in: the player never pays unless a test has set WillPay.
+        /// </summary>
         public static void Purchase(string productId, Yodo1U3dConstants.PayType payType, string extra)
         {
+            Debug.Log("[Yodo1 stand-in] purchase " + productId + (WillPay ? ": paid" : ": unpaid"));
+            if (!WillPay)
+            {
+                purchaseDelegate(Yodo1U3dConstants.PayEvent.PayFail, null, null, productId, extra, payType);
+                return;
+            }
+            PaidProducts.Add(Products.Find(product => product.ProductId == productId) ?? new Yodo1U3dProductData { ProductId = productId });
+            purchaseDelegate(Yodo1U3dConstants.PayEvent.PaySuccess, Guid.NewGuid().ToString("N"), Guid.NewGuid().ToString("N"), productId, extra, payType);
         }
 
         public static void QueryLossOrder()
         {
+            List<Yodo1U3dProductData> lost = new List<Yodo1U3dProductData>(LostOrders);
+            LostOrders.Clear();
+            lossOrderDelegate(true, lost);
+        }
+
+        /// <summary>
+        /// The player restores purchases from the store's UI.
+        /// </summary>
+        public static void RestorePurchases()
+        {
+            restoreDelegate(true, new List<Yodo1U3dProductData>(PaidProducts));
         }
     }
 
@@ -366,6 +397,8 @@ namespace Yodo1.AntiAddiction
     public enum Yodo1U3dEventAction { ContinueGame, EndGame }
     public enum Yodo1U3dProductType { Consumable, NonConsumable }
 
+    public record Receipt(string ProductId, Yodo1U3dProductType ProductType, double Amount, string Currency, string OrderId);
+
     public delegate void InitDelegate(bool result, string content);
     public delegate void TimeLimitNotifyDelegate(Yodo1U3dEventAction action, int eventCode, string title, string content);
     public delegate void PlayerDisconnectionDelegate(string title, string content);
@@ -374,6 +407,7 @@ namespace Yodo1.AntiAddiction
     {
         public static float PlayTime { get; set; } = 5400f;
         public static double SinglePurchaseLimit { get; set; } = 50;
+        public static List<Receipt> Receipts { get; } = new List<Receipt>();
         private static InitDelegate initCallBack;
         private static string certifiedUserId;
         private static float onlineSince = -1f;
@@ -431,10 +465,14 @@ namespace Yodo1.AntiAddiction
 
         public static void VerifyPurchaseYuan(double price, string currency, Action<bool, string> callback)
         {
+            bool allowed = price <= SinglePurchaseLimit;
+            callback(allowed, allowed ? string.Empty : string.Format("单笔充值不能超过{0}{1}，本次{2}{1}", SinglePurchaseLimit, currency, price));
         }
 
         public static void ReportProductReceipt(string productId, Yodo1U3dProductType productType, double amount, string currency, string orderId)
         {
+            Receipts.Add(new Receipt(productId, productType, amount, currency, orderId));
+            Debug.Log("[Yodo1 stand-in] receipt: " + Receipts[Receipts.Count - 1]);
         }
     }
 }

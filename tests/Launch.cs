@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -12,6 +13,12 @@ using Yodo1Unity;
 public abstract class Launch
 {
     protected GameObject launcher;
+    protected static readonly List<string> told = new List<string>();
+
+    static Launch()
+    {
+        Yodo1SDKManager.goCall += told.Add;
+    }
 
     protected Launch()
     {
@@ -28,6 +35,11 @@ public abstract class Launch
         Yodo1U3dUtils.Alerts.Clear();
         Yodo1U3dAccount.ChannelLoginCancelled = false;
         Yodo1U3dAntiAddiction.PlayTime = 5400f;
+        told.Clear();
+        Yodo1U3dAntiAddiction.Receipts.Clear();
+        Yodo1U3dPayment.WillPay = false;
+        Yodo1U3dPayment.PaidProducts.Clear();
+        Yodo1U3dPayment.LostOrders.Clear();
         Yodo1U3dPayment.Products.Clear();
         Yodo1U3dPayment.Products.Add(new Yodo1U3dProductData { ProductId = "coin", Price = 6, Currency = "CNY" });
         Yodo1U3dPayment.Products.Add(new Yodo1U3dProductData { ProductId = "vip", Price = 68, Currency = "CNY" });
