@@ -480,6 +480,7 @@ public class Yodo1SDKManager : MonoBehaviour
     /// </summary>
     public void QueryRemainingTime()
     {
+        Yodo1U3dImpubicProtect.QueryPlaytime(ConsumePlaytimeDelegate);
     }
 
     /// <summary>

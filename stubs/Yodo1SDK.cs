@@ -319,6 +319,12 @@ namespace Yodo1Unity
 
         public static void QueryImpubicProtectConfig(Action<int, string, Yodo1U3dImpubicProtectConfig> callback)
         {
+            callback(0, "success", new Yodo1U3dImpubicProtectConfig { PlayTime = Yodo1U3dAntiAddiction.PlayTime, SinglePurchaseLimit = Yodo1U3dAntiAddiction.SinglePurchaseLimit });
+        }
+
+        public static void QueryPlaytime(Action<long, long> callback)
+        {
+            callback((long)Yodo1U3dAntiAddiction.PlayedTime, (long)Yodo1U3dAntiAddiction.RemainingTime);
         }
     }
 
@@ -326,6 +332,7 @@ namespace Yodo1Unity
     {
         public static void customEvent(string eventName, Dictionary<string, object> properties)
         {
+            Debug.Log("[Yodo1 stand-in] analytics event " + eventName);
         }
     }
 }
@@ -339,8 +346,12 @@ namespace Yodo1Ads
 
     public static class Yodo1U3dAdsSDK
     {
+        internal static Action<Yodo1U3dAdsConstants.AdEvent, string> interstitialDelegate;
+        internal static Action<Yodo1U3dAdsConstants.AdEvent, string> rewardVideoDelegate;
+
         public static void setInterstitialAdDelegate(Action<Yodo1U3dAdsConstants.AdEvent, string> callback)
         {
+            interstitialDelegate = callback;
         }
 
         public static void SetSplashAdvertDelegate(Action<Yodo1U3dAdsConstants.AdEvent> callback)
@@ -349,6 +360,7 @@ namespace Yodo1Ads
 
         public static void setRewardVideoDelegate(Action<Yodo1U3dAdsConstants.AdEvent, string> callback)
         {
+            rewardVideoDelegate = callback;
         }
 
         public static void SetNativeAdDelegate(Action<Yodo1U3dAdsConstants.AdEvent> callback)
@@ -358,6 +370,7 @@ namespace Yodo1Ads
 
     public static class Yodo1U3dAds
     {
+        public static bool VideoLoads { get; set; } = true;
         private static bool initialized;
 
         public static void InitializeSdk()
@@ -368,15 +381,30 @@ namespace Yodo1Ads
 
         public static bool VideoIsReady()
         {
-            return false;
+            return initialized && VideoLoads;
         }
 
         public static void ShowVideo()
         {
+            Play(Yodo1U3dAdsSDK.rewardVideoDelegate, VideoIsReady(), Yodo1U3dAdsConstants.AdEvent.AdEventShowSuccess, Yodo1U3dAdsConstants.AdEvent.AdEventFinish, Yodo1U3dAdsConstants.AdEvent.AdEventClose);
         }
 
         public static void ShowInterstitial()
         {
+            Play(Yodo1U3dAdsSDK.interstitialDelegate, initialized, Yodo1U3dAdsConstants.AdEvent.AdEventShowSuccess, Yodo1U3dAdsConstants.AdEvent.AdEventClose);
+        }
+
+        private static void Play(Action<Yodo1U3dAdsConstants.AdEvent, string> callback, bool loaded, params Yodo1U3dAdsConstants.AdEvent[] events)
+        {
+            if (!loaded)
+            {
+                callback(Yodo1U3dAdsConstants.AdEvent.AdEventShowFail, "no ad loaded");
+                return;
+            }
+            foreach (Yodo1U3dAdsConstants.AdEvent adEvent in events)
+            {
+                callback(adEvent, null);
+            }
         }
     }
 }
@@ -409,6 +437,8 @@ namespace Yodo1.AntiAddiction
         public static double SinglePurchaseLimit { get; set; } = 50;
         public static List<Receipt> Receipts { get; } = new List<Receipt>();
         private static InitDelegate initCallBack;
+        private static TimeLimitNotifyDelegate timeLimitNotifyCallBack;
+        private static PlayerDisconnectionDelegate playerDisconnectionCallBack;
         private static string certifiedUserId;
         private static float onlineSince = -1f;
 
@@ -422,10 +452,28 @@ namespace Yodo1.AntiAddiction
 
         public static void SetTimeLimitNotifyCallBack(TimeLimitNotifyDelegate callback)
         {
+            timeLimitNotifyCallBack = callback;
         }
 
         public static void SetPlayerDisconnectionCallBack(PlayerDisconnectionDelegate callback)
         {
+            playerDisconnectionCallBack = callback;
+        }
+
+        /// <summary>
+        /// The play-time service pushes a notice: time running low (ContinueGame) or up (EndGame).
+        /// </summary>
+        public static void NotifyTimeLimit(Yodo1U3dEventAction action, int eventCode, string title, string content)
+        {
+            timeLimitNotifyCallBack(action, eventCode, title, content);
+        }
+
+        /// <summary>
+        /// The play-time service reports that it lost the player's connection.
+        /// </summary>
+        public static void Disconnect(string title, string content)
+        {
+            playerDisconnectionCallBack(title, content);
         }
 
         public static void Init()

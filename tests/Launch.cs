@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Yodo1.AntiAddiction;
+using Yodo1Ads;
 using Yodo1Unity;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -34,6 +35,8 @@ public abstract class Launch
         Yodo1U3dUtils.OnlineParams.Clear();
         Yodo1U3dUtils.Alerts.Clear();
         Yodo1U3dAccount.ChannelLoginCancelled = false;
+        Yodo1U3dAds.VideoLoads = true;
+        SkiGameManager.Instance = null;
         Yodo1U3dAntiAddiction.PlayTime = 5400f;
         told.Clear();
         Yodo1U3dAntiAddiction.Receipts.Clear();
