@@ -194,6 +194,7 @@ namespace Yodo1Unity
     public static class Yodo1U3dAccount
     {
         public static bool ChannelLoginCancelled { get; set; }
+        public static bool LoginWithoutUser { get; set; }
         public static Yodo1U3dUser SubmittedUser { get; private set; }
         private static Action<Yodo1U3dConstants.AccountEvent, Yodo1U3dUser> loginDelegate;
         private static Action<Yodo1U3dConstants.AccountEvent> logoutDelegate;
@@ -217,7 +218,7 @@ namespace Yodo1Unity
                 return;
             }
             string id = loginType == Yodo1U3dConstants.LoginType.Device ? Yodo1U3dUtils.DeviceId : Yodo1U3dUtils.ChannelCode + "-" + Yodo1U3dUtils.DeviceId;
-            loginDelegate(Yodo1U3dConstants.AccountEvent.Success, new Yodo1U3dUser { PlayerId = id, UserId = id });
+            loginDelegate(Yodo1U3dConstants.AccountEvent.Success, LoginWithoutUser ? null : new Yodo1U3dUser { PlayerId = id, UserId = id });
         }
 
         public static void SubmitUser(Yodo1U3dUser user)

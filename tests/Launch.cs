@@ -35,6 +35,7 @@ public abstract class Launch
         Yodo1U3dUtils.OnlineParams.Clear();
         Yodo1U3dUtils.Alerts.Clear();
         Yodo1U3dAccount.ChannelLoginCancelled = false;
+        Yodo1U3dAccount.LoginWithoutUser = false;
         Yodo1U3dAds.VideoLoads = true;
         SkiGameManager.Instance = null;
         Yodo1U3dAntiAddiction.PlayTime = 5400f;

@@ -71,6 +71,15 @@ public class StartTests : Launch
     }
 
     [Fact]
+    public void LoginWithoutUserAlertsUserDataError()
+    {
+        Yodo1U3dAccount.LoginWithoutUser = true;
+        Start();
+
+        Assert.Equal("用户数据异常，请重新登录", TopAlert);
+    }
+
+    [Fact]
     public void CertificationEndGameForcesExit()
     {
         Yodo1U3dAntiAddiction.PlayTime = 0f;
