@@ -144,7 +144,7 @@ public class Yodo1SDKManager : MonoBehaviour
             DontDestroyOnLoad(this);
             Instance = this;
         }
-        InitGameDate();     //初始化游戏数据
+        InitGameData();     //初始化游戏数据
         // Delegates are registered inside InitSDK before the product request and the SDK inits, so
         // early callbacks already have handlers.
         InitSDK();          //初始化第三方SDK
@@ -152,7 +152,7 @@ public class Yodo1SDKManager : MonoBehaviour
 
 
 
-    private void InitGameDate()
+    private void InitGameData()
     {
         payType = PayType.Message;
     }
