@@ -792,7 +792,7 @@ public class Yodo1SDKManager : MonoBehaviour
     /// </summary>
     /// <param name="key"></param>
     /// <returns></returns>
-    public static string GetWsitchByKeyValue(string key)
+    public static string GetSwitchByKeyValue(string key)
     {
         string result = Yodo1U3dUtils.StringParams(key, null);
         // Null and empty values both come back as string.Empty, so callers never get null.

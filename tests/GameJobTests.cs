@@ -92,7 +92,7 @@ public class GameJobTests : Launch
         Assert.True(Yodo1SDKManager.GetSwitchByKey("on_switch"));
         Assert.False(Yodo1SDKManager.GetSwitchByKey("true_switch"));
         Assert.False(Yodo1SDKManager.GetSwitchByKey("missing"));
-        Assert.Equal(string.Empty, Yodo1SDKManager.GetWsitchByKeyValue("missing"));
+        Assert.Equal(string.Empty, Yodo1SDKManager.GetSwitchByKeyValue("missing"));
     }
 
     [Fact]
