@@ -597,7 +597,7 @@ public class Yodo1SDKManager : MonoBehaviour
     private void AlertPayFailDelegate(string msg)
     {
         if (goCall != null)
-            goCall("pay_fail,");
+            goCall(PAY_FAIL + ",");
     }
 
     /// <summary>
@@ -693,7 +693,7 @@ public class Yodo1SDKManager : MonoBehaviour
         {
             //获取物品
             if (goCall != null)
-                goCall("pay_success," + orderId);
+                goCall(PAY_SUCCESS + "," + orderId);
             else
             {
                 Debug.LogError("Pay Success but game callback is null");
@@ -705,7 +705,7 @@ public class Yodo1SDKManager : MonoBehaviour
         else
         {
             if (goCall != null)
-                goCall("pay_fail,");
+                goCall(PAY_FAIL + ",");
 
             //查询丢失订单
             Debug.LogError("----query lose order----");
