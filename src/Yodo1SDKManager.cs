@@ -199,7 +199,7 @@ public class Yodo1SDKManager : MonoBehaviour
         Yodo1U3dAds.InitializeSdk();
 
         //防沉迷sdk
-        Yodo1.AntiAddiction.Yodo1U3dAntiAddiction.SetInitCallBack(new InitDelegate((bool result, string content) =>
+        Yodo1U3dAntiAddiction.SetInitCallBack((bool result, string content) =>
         {
             if (result)
             {
@@ -210,9 +210,9 @@ public class Yodo1SDKManager : MonoBehaviour
                 Debug.LogFormat("Initialization status(初始化状态):fail(失败).");
             }
             Debug.LogFormat("InitCallBack result = {0}, content = {1}", result, content);
-        }));
+        });
 
-        Yodo1.AntiAddiction.Yodo1U3dAntiAddiction.SetTimeLimitNotifyCallBack(new TimeLimitNotifyDelegate((Yodo1U3dEventAction action, int eventCode, string title, string content) =>
+        Yodo1U3dAntiAddiction.SetTimeLimitNotifyCallBack((Yodo1U3dEventAction action, int eventCode, string title, string content) =>
         {
             Debug.LogFormat("TimeLimitNotifyCallBack action = {0},eventCode = {1}, title = {2}, context = {3}", action, eventCode, title, content);
             if (action == Yodo1U3dEventAction.ContinueGame)
@@ -243,15 +243,15 @@ public class Yodo1SDKManager : MonoBehaviour
                     ForceExitGameTips();
                 }
             }
-        }));
+        });
 
-        Yodo1U3dAntiAddiction.SetPlayerDisconnectionCallBack(new PlayerDisconnectionDelegate((string title, string content) =>
+        Yodo1U3dAntiAddiction.SetPlayerDisconnectionCallBack((string title, string content) =>
         {
             Debug.LogFormat("PlayerDisconnectionCallBack title = {0}, context = {1}", title, content);
             // After a disconnection, the player is reported online again; a successful reply loads
             // scene 1.
             Online();
-        }));
+        });
 
         Yodo1U3dAntiAddiction.Init();
     }
