@@ -700,7 +700,7 @@ public class Yodo1SDKManager : MonoBehaviour
             }
             // Price * 100 converts to the smallest unit, for example 6 yuan becomes 600; productId
             // must be in productData, or the indexer throws.
-            Yodo1U3dAntiAddiction.ReportProductReceipt(productId, (Yodo1.AntiAddiction.Yodo1U3dProductType)productData[productId].ProductType, productData[productId].Price * 100, productData[productId].Currency, orderId);
+            Yodo1U3dAntiAddiction.ReportProductReceipt(productId, (Yodo1U3dProductType)productData[productId].ProductType, productData[productId].Price * 100, productData[productId].Currency, orderId);
         }
         else
         {
